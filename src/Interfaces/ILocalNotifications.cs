@@ -1,0 +1,10 @@
+namespace WyoRoad.Interfaces
+{
+    public interface ILocalNotifications
+    {
+        /// <summary>
+        /// Shows a short-lived notification with this title and text.
+        /// </summary>
+        void SendTransientNotification(string title, string notification);
+    }
+}
