@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using System.Threading.Tasks;
 using WyoRoad.Interfaces;
 using Plugin.Geolocator.Abstractions;
+using Condition = WyoRoad.Models.Condition;
 
 namespace WyoRoad
 {
@@ -2165,6 +2166,7 @@ namespace WyoRoad
         /// </summary>
         protected async override void OnStart()
         {
+            await DownloadSections();
             await GetConditions();
         }
 
@@ -2335,7 +2337,7 @@ namespace WyoRoad
                 var position = await locator.GetPositionAsync(timeoutMilliseconds: 10000);
                 LocationChanged(position.Latitude, position.Longitude);
 
-                return new LocationModel() { lat = position.Latitude, lng = position.Longitude };
+                return new LocationModel() { lat = position.Latitude, lng = position.Longitude, time = DateTime.Now };
             }
             catch
             {
@@ -2345,7 +2347,8 @@ namespace WyoRoad
                 return new LocationModel()
                 {
                     lat = 41.1399814,
-                    lng = -104.8202462
+                    lng = -104.8202462,
+                    time = DateTime.Now
                 };
             }
         }
@@ -2477,7 +2480,7 @@ namespace WyoRoad
         }
 
         /// <summary>
-        /// Persists the latest position as JSON with lat, lng and a timestamp named test. The file
+        /// Persists the latest position as JSON with lat, lng and a timestamp named time. The file
         /// is rewritten only when the coordinates differ from what is stored. The timestamp
         /// therefore marks the last change of position, not the last reading.
         /// </summary>
@@ -2488,17 +2491,17 @@ namespace WyoRoad
             {
                 // DeserializeAnonymousType uses the anonymous object only for its shape. The 0.0
                 // values and DateTime.Now in the template are not read back.
-                var loc = JsonConvert.DeserializeAnonymousType(data, new { lat = 0.0, lng = 0.0, test = DateTime.Now });
+                var loc = JsonConvert.DeserializeAnonymousType(data, new { lat = 0.0, lng = 0.0, time = DateTime.Now });
                 // Exact double comparison: any difference at all in either coordinate counts as a
                 // move and triggers a rewrite.
                 if (loc.lat != lat || loc.lng != lng)
                 {
-                    DependencyService.Get<ISaveAndLoad>().SaveText("lastLoc.txt", JsonConvert.SerializeObject(new { lat = lat, lng = lng, test = DateTime.Now }));
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastLoc.txt", JsonConvert.SerializeObject(new { lat = lat, lng = lng, time = DateTime.Now }));
                 }
             }
             else
             {
-                DependencyService.Get<ISaveAndLoad>().SaveText("lastLoc.txt", JsonConvert.SerializeObject(new { lat = lat, lng = lng, test = DateTime.Now }));
+                DependencyService.Get<ISaveAndLoad>().SaveText("lastLoc.txt", JsonConvert.SerializeObject(new { lat = lat, lng = lng, time = DateTime.Now }));
             }
         }
 
@@ -2512,6 +2515,7 @@ namespace WyoRoad
         /// </summary>
         protected override async void OnResume()
         {
+            await DownloadSections();
             await GetConditions();
         }
 

@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 
 using WyoRoad.Models;
+using Image = Xamarin.Forms.Image;
 
 namespace WyoRoad.Views
 {

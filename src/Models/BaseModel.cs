@@ -1,0 +1,7 @@
+namespace WyoRoad.Models
+{
+    public class BaseModel
+    {
+        public string Title { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace WyoRoad.Views
+{
+    public class AppNavigationPage : NavigationPage
+    {
+        public AppNavigationPage(Page root) : base(root)
+        {
+        }
+    }
+}
