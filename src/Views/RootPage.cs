@@ -39,7 +39,18 @@ namespace WyoRoad.Views
             {
                 case MenuType.Home:
                     var town = App.GetNearestTownSync();
-                    page = new ContentPage { Title = town.name, Content = new ConditionsLV(town) { OnRefreshingTown = App.GetNearestTown } };
+                    var home = new ContentPage { Title = town.name };
+                    // A refresh asks for the nearest town again and titles Home with it.
+                    home.Content = new ConditionsLV(town)
+                    {
+                        OnRefreshingTown = async () =>
+                        {
+                            var nearest = await App.GetNearestTown();
+                            home.Title = nearest.name;
+                            return nearest;
+                        }
+                    };
+                    page = home;
                     break;
                 case MenuType.Towns:
                     page = ListPage("Towns", App.Towns, t => t.name, t => new ConditionsLV(t));

@@ -65,7 +65,9 @@ namespace WyoRoad.Tests
 
                 Phone.Do("1");
                 CrossGeolocator.Current.Fix = Laramie;
-                Assert.Contains("From Laramie to Tie Siding", Phone.Do("refresh"));
+                var home = Phone.Do("refresh");
+                Assert.Contains("== Laramie ==", home);
+                Assert.Contains("From Laramie to Tie Siding", home);
             }
             finally
             {
