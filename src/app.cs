@@ -1941,8 +1941,8 @@ namespace WyoRoad
             ""RJWYO59B"",
             ""RJWYO59NB""
         ],
-        ""lat"": 39.543836,
-        ""lng"": -119.7221686
+        ""lat"": 43.8455,
+        ""lng"": -105.5236
     },
     {
         ""name"": ""Riverton"",
@@ -2051,8 +2051,8 @@ namespace WyoRoad
             ""SPWYO28B"",
             ""SPWYO28LANB""
         ],
-        ""lat"": 48.9588615,
-        ""lng"": -122.1964918
+        ""lat"": 42.4683,
+        ""lng"": -108.8013
     },
     {
         ""name"": ""Sundance"",
@@ -2244,9 +2244,9 @@ namespace WyoRoad
             DependencyService.Get<ILoggin>().WriteLine("Getting Location");
             await locator.GetPositionAsync(timeoutMilliseconds: 10000).ContinueWith(t =>
             {
-                // A canceled request skips LocationChanged and leaves the stored position
-                // unchanged.
-                if (!t.IsCanceled)
+                // A canceled or faulted request skips LocationChanged and leaves the stored
+                // position unchanged.
+                if (!t.IsCanceled && !t.IsFaulted)
                 {
                     DependencyService.Get<ILoggin>().WriteLine("Got Location");
                     var position = t.Result;
@@ -2290,10 +2290,11 @@ namespace WyoRoad
             }
             catch (Exception ex)
             {
-                // Any failure, including a download error or text that does not parse, replaces
-                // sections.txt with empty text. The next call therefore goes down the download
-                // path again.
-                DependencyService.Get<ISaveAndLoad>().SaveText("sections.txt", "");
+                // A failed download keeps the cached sections. Any other failure, such as text that
+                // does not parse, replaces sections.txt with empty text. The next call therefore
+                // goes down the download path again.
+                if (!(ex is HttpRequestException || ex is TaskCanceledException))
+                    DependencyService.Get<ISaveAndLoad>().SaveText("sections.txt", "");
             }
         }
 
@@ -2354,8 +2355,8 @@ namespace WyoRoad
         }
 
         /// <summary>
-        /// Any failure to read or parse lastsigns.txt, including the empty text written after a
-        /// failed download, yields an empty list.
+        /// Any failure to read or parse lastsigns.txt, including empty text, yields an empty
+        /// list.
         /// </summary>
         public static List<Sign> GetSigns()
         {
@@ -2392,15 +2393,16 @@ namespace WyoRoad
             }
             catch (Exception ex)
             {
-                // After a failed download the cache holds empty text, and GetSigns then returns an
-                // empty list.
-                DependencyService.Get<ISaveAndLoad>().SaveText("lastsigns.txt", "");
+                // A failed download keeps the cached signs. After any other failure the cache holds
+                // empty text, and GetSigns then returns an empty list.
+                if (!(ex is HttpRequestException || ex is TaskCanceledException))
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastsigns.txt", "");
             }
         }
 
         /// <summary>
         /// This method has no try/catch. Empty or unparsable text in lastCams.txt, such as the
-        /// empty text written after a failed download, surfaces as an exception to the caller.
+        /// empty text of a cache never downloaded, surfaces as an exception to the caller.
         /// </summary>
         public static List<Webcam> GetCams()
         {
@@ -2410,7 +2412,7 @@ namespace WyoRoad
 
         /// <summary>
         /// A successful download always replaces lastCams.txt; both branches save the same text. A
-        /// failure leaves the file holding empty text.
+        /// failed download keeps it; any other failure leaves the file holding empty text.
         /// </summary>
         public async static Task DowloadWebcams()
         {
@@ -2432,7 +2434,8 @@ namespace WyoRoad
             }
             catch (Exception ex)
             {
-                DependencyService.Get<ISaveAndLoad>().SaveText("lastCams.txt", "");
+                if (!(ex is HttpRequestException || ex is TaskCanceledException))
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCams.txt", "");
             }
         }
 
@@ -2472,10 +2475,11 @@ namespace WyoRoad
             }
             catch (Exception ex)
             {
-                // If the conditions download or the parser throws, the cache is replaced with
-                // empty text and the new response is not kept. GetAllConditions then returns an
-                // empty condition list.
-                DependencyService.Get<ISaveAndLoad>().SaveText("lastCond.txt", "");
+                // A failed conditions download keeps the cached conditions. If the parser throws,
+                // the cache is replaced with empty text and the new response is not kept.
+                // GetAllConditions then returns an empty condition list.
+                if (!(ex is HttpRequestException || ex is TaskCanceledException))
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCond.txt", "");
             }
         }
 
@@ -2562,7 +2566,7 @@ namespace WyoRoad
             // Conditions that cover several sections appear once per hash; the first one in
             // section order is kept. The ordering keys call StartsWith on highway, so every
             // condition here needs a non-null highway.
-            return routeConditons.GroupBy(c => c.hash).Select(cg => cg.First()).OrderBy(c => c.highway.StartsWith("I")).ThenBy(c => c.highway.StartsWith("US")).ThenBy(c => c.highway.StartsWith("WY")).ThenBy(c => !c.highway.StartsWith("I") && !c.highway.StartsWith("US") && !c.highway.StartsWith("WY"));
+            return routeConditons.GroupBy(c => c.hash).Select(cg => cg.First()).OrderByDescending(c => c.highway.StartsWith("I")).ThenByDescending(c => c.highway.StartsWith("US")).ThenByDescending(c => c.highway.StartsWith("WY")).ThenBy(c => !c.highway.StartsWith("I") && !c.highway.StartsWith("US") && !c.highway.StartsWith("WY"));
         }
 
         /// <summary>
@@ -2574,7 +2578,7 @@ namespace WyoRoad
         {
             // The ordering reads commonNames[0], so every section that passes the filters must
             // have at least one common name.
-            return GetSections().Where(s => s.geometry.Points.Any(p => distance(town.lat, town.lng, p.Lat, p.Lng, 'M') < 10)).ToList().Where(s => s.direction != "D").OrderBy(c => c.commonNames[0].StartsWith("I")).ThenBy(c => c.commonNames[0].StartsWith("US")).ThenBy(c => c.commonNames[0].StartsWith("WY")).ThenBy(c => !c.commonNames[0].StartsWith("I") && !c.commonNames[0].StartsWith("US") && !c.commonNames[0].StartsWith("WY"));
+            return GetSections().Where(s => s.geometry.Points.Any(p => distance(town.lat, town.lng, p.Lat, p.Lng, 'M') < 10)).ToList().Where(s => s.direction != "D").OrderByDescending(c => c.commonNames[0].StartsWith("I")).ThenByDescending(c => c.commonNames[0].StartsWith("US")).ThenByDescending(c => c.commonNames[0].StartsWith("WY")).ThenBy(c => !c.commonNames[0].StartsWith("I") && !c.commonNames[0].StartsWith("US") && !c.commonNames[0].StartsWith("WY"));
         }
 
         /// <summary>
@@ -2602,7 +2606,7 @@ namespace WyoRoad
                 }
             }
 
-            return routeConditons.GroupBy(c => c.hash).Select(cg => cg.First()).OrderBy(c => c.highway.StartsWith("I")).ThenBy(c => c.highway.StartsWith("US")).ThenBy(c => c.highway.StartsWith("WY")).ThenBy(c => !c.highway.StartsWith("I") && !c.highway.StartsWith("US") && !c.highway.StartsWith("WY"));
+            return routeConditons.GroupBy(c => c.hash).Select(cg => cg.First()).OrderByDescending(c => c.highway.StartsWith("I")).ThenByDescending(c => c.highway.StartsWith("US")).ThenByDescending(c => c.highway.StartsWith("WY")).ThenBy(c => !c.highway.StartsWith("I") && !c.highway.StartsWith("US") && !c.highway.StartsWith("WY"));
         }
 
         internal static IEnumerable<Section> GetSections()

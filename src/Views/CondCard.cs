@@ -27,7 +27,7 @@ namespace WyoRoad.Views
             layout.Children.Add(highwayImage);
 
             var hwLabel = new Label { Text = sec.highwayCode };
-            AbsoluteLayout.SetLayoutBounds(hwLabel, new Rectangle(0, 0, 0, 0));
+            AbsoluteLayout.SetLayoutBounds(hwLabel, new Rectangle(0, 0, 1, 1));
             AbsoluteLayout.SetLayoutFlags(hwLabel, AbsoluteLayoutFlags.All);
             layout.Children.Add(hwLabel);
 

@@ -19,7 +19,15 @@ namespace WyoRoad.Views
         public ConditionCard()
         {
             InitializeComponent();
-            // Read once here; later BindingContext changes do not update Section.
+            Section = BindingContext as Section;
+        }
+
+        /// <summary>
+        /// Keeps Section in step with the item that the list binds after construction.
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
             Section = BindingContext as Section;
         }
     }

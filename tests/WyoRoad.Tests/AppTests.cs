@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -111,6 +112,11 @@ namespace WyoRoad.Tests
         {
             Phone.AtCheyenne();
 
+            Phone.Do("gps 43.84,-105.52");
+            Assert.Contains("== Reno Junction ==", Phone.Do("1"));
+            Phone.Do("gps 42.47,-108.80");
+            Assert.Contains("== South Pass ==", Phone.Do("1"));
+
             Phone.Do("gps 41.31,-105.59");
 
             Assert.Contains("== Laramie ==", Phone.Do("1"));
@@ -163,31 +169,30 @@ namespace WyoRoad.Tests
         }
 
         [Fact]
-        public void MissingFeedShowsNoDataAndAFeedHostThatIsDownGivesEmptyCachesAndAnEmptyList()
+        public async Task MissingFeedOrAFeedHostThatIsDownKeepsTheCachedFeedsAndTheList()
         {
             var proxy = HttpClient.DefaultProxy;
+            var caches = new[] { "sections.txt", "lastsigns.txt", "lastCams.txt", "lastCond.txt" };
             try
             {
                 Phone.AtCheyenne();
+                var cached = caches.Select(Phone.Cache).ToArray();
                 File.Delete(Path.Combine(Phone.Feeds, Conditions));
                 Phone.Do("2");
                 Phone.Tap("Cheyenne");
-                Assert.Contains("From Cheyenne to Laramie | (image speedlimit.png) | 55 | No Data", Phone.Do("refresh"));
-                Assert.Equal("", Phone.Cache("lastCond.txt"));
+                Assert.Contains("From Cheyenne to Laramie | (image speedlimit.png) | 55 | Dry Road, Strong Winds", Phone.Do("refresh"));
+                Assert.Equal(cached[3], Phone.Cache("lastCond.txt"));
 
                 var unused = new TcpListener(IPAddress.Loopback, 0);
                 unused.Start();
                 HttpClient.DefaultProxy = new WebProxy($"http://127.0.0.1:{((IPEndPoint)unused.LocalEndpoint).Port}");
                 unused.Stop();
-                Phone.Do("resume");
-                Phone.Until(() => Phone.Cache("sections.txt") == "" && Phone.Cache("lastCond.txt") == "");
+                await App.DownloadSections();
                 var screen = Phone.Do("refresh");
 
-                Assert.Contains("== Cheyenne ==", screen);
-                Assert.DoesNotContain("[5]", screen);
-                Assert.Equal("", Phone.Cache("sections.txt"));
-                Assert.Equal("", Phone.Cache("lastsigns.txt"));
-                Assert.Equal("", Phone.Cache("lastCams.txt"));
+                Assert.Contains("From Cheyenne to Laramie | (image speedlimit.png) | 55 | Dry Road, Strong Winds", screen);
+                Assert.Contains("From Cheyenne to Colorado Line | (image camera.png) | Slick Road, Snowing", screen);
+                Assert.Equal(cached, caches.Select(Phone.Cache));
             }
             finally
             {
