@@ -2276,7 +2276,9 @@ namespace WyoRoad
                 // again. With ts at 11:00 yesterday, the cached copy is kept.
                 if (json != null && json.ts < DateTime.Now.AddDays(-1))
                 {
-                    var response = await new HttpClient().GetStringAsync(url);
+                    string response;
+                    using (var client = new HttpClient())
+                        response = await client.GetStringAsync(url);
                     var x = response;
                     DependencyService.Get<ISaveAndLoad>().SaveText("sections.txt", x);
                 }
@@ -2284,7 +2286,9 @@ namespace WyoRoad
                 {
                     // An absent cache, or one that deserializes to null, is filled with a fresh
                     // download.
-                    var x = await new HttpClient().GetStringAsync(url);
+                    string x;
+                    using (var client = new HttpClient())
+                        x = await client.GetStringAsync(url);
                     DependencyService.Get<ISaveAndLoad>().SaveText("sections.txt", x);
                 }
             }
@@ -2380,7 +2384,9 @@ namespace WyoRoad
             try
             {
 
-                var response = await new HttpClient().GetStringAsync(url);
+                string response;
+                using (var client = new HttpClient())
+                    response = await client.GetStringAsync(url);
                 var x = response;
                 if (!String.IsNullOrEmpty(DependencyService.Get<ISaveAndLoad>().LoadText("lastsigns.txt")))
                 {
@@ -2421,7 +2427,9 @@ namespace WyoRoad
             try
             {
 
-                var response = await new HttpClient().GetStringAsync(url);
+                string response;
+                using (var client = new HttpClient())
+                    response = await client.GetStringAsync(url);
                 var x = response;
                 if (!String.IsNullOrEmpty(DependencyService.Get<ISaveAndLoad>().LoadText("lastCams.txt")))
                 {
@@ -2454,7 +2462,9 @@ namespace WyoRoad
 
                 var url = $"http://mobile.wyoroad.info/Wyoming511/p3/conditions+incidents+construction.json";
 
-                var response = await new HttpClient().GetStringAsync(url);
+                string response;
+                using (var client = new HttpClient())
+                    response = await client.GetStringAsync(url);
                 var x = response;
                 var data = DependencyService.Get<ISaveAndLoad>().LoadText("lastCond.txt");
                 // With no previous cache there is nothing to compare, so the first download is
