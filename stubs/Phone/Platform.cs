@@ -82,7 +82,8 @@ namespace Phone
         public static void Run(Action action) => Run(() => { action(); return 0; });
 
         /// <summary>
-        /// Waits until the main thread has had nothing to do for a moment, or at most the timeout.
+        /// Waits until the main thread and the thread pool's queue have had nothing to do for a moment,
+        /// or at most the timeout.
         /// </summary>
         public static void WaitIdle(int milliseconds = 15000)
         {
@@ -90,7 +91,7 @@ namespace Phone
             for (var waited = 0; quiet < 3 && waited < milliseconds; waited += 100)
             {
                 Thread.Sleep(100);
-                quiet = Volatile.Read(ref busy) == 0 ? quiet + 1 : 0;
+                quiet = Volatile.Read(ref busy) == 0 && ThreadPool.PendingWorkItemCount == 0 ? quiet + 1 : 0;
             }
         }
 
