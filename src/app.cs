@@ -2279,17 +2279,16 @@ namespace WyoRoad
                     string response;
                     using (var client = new HttpClient())
                         response = await client.GetStringAsync(url);
-                    var x = response;
-                    DependencyService.Get<ISaveAndLoad>().SaveText("sections.txt", x);
+                    DependencyService.Get<ISaveAndLoad>().SaveText("sections.txt", response);
                 }
                 else if (json == null)
                 {
                     // An absent cache, or one that deserializes to null, is filled with a fresh
                     // download.
-                    string x;
+                    string response;
                     using (var client = new HttpClient())
-                        x = await client.GetStringAsync(url);
-                    DependencyService.Get<ISaveAndLoad>().SaveText("sections.txt", x);
+                        response = await client.GetStringAsync(url);
+                    DependencyService.Get<ISaveAndLoad>().SaveText("sections.txt", response);
                 }
             }
             catch (Exception ex)
@@ -2387,14 +2386,13 @@ namespace WyoRoad
                 string response;
                 using (var client = new HttpClient())
                     response = await client.GetStringAsync(url);
-                var x = response;
                 if (!String.IsNullOrEmpty(DependencyService.Get<ISaveAndLoad>().LoadText("lastsigns.txt")))
                 {
-                    DependencyService.Get<ISaveAndLoad>().SaveText("lastsigns.txt", x);
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastsigns.txt", response);
                 }
                 else
                 {
-                    DependencyService.Get<ISaveAndLoad>().SaveText("lastsigns.txt", x);
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastsigns.txt", response);
                 }
             }
             catch (Exception ex)
@@ -2430,14 +2428,13 @@ namespace WyoRoad
                 string response;
                 using (var client = new HttpClient())
                     response = await client.GetStringAsync(url);
-                var x = response;
                 if (!String.IsNullOrEmpty(DependencyService.Get<ISaveAndLoad>().LoadText("lastCams.txt")))
                 {
-                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCams.txt", x);
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCams.txt", response);
                 }
                 else
                 {
-                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCams.txt", x);
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCams.txt", response);
                 }
             }
             catch (Exception ex)
@@ -2465,7 +2462,6 @@ namespace WyoRoad
                 string response;
                 using (var client = new HttpClient())
                     response = await client.GetStringAsync(url);
-                var x = response;
                 var data = DependencyService.Get<ISaveAndLoad>().LoadText("lastCond.txt");
                 // With no previous cache there is nothing to compare, so the first download is
                 // stored without running the parser.
@@ -2475,12 +2471,12 @@ namespace WyoRoad
                     // The parser receives the new download and the previously cached text
                     // together. It must run before SaveText below, because saving replaces the old
                     // text the parser compares against.
-                    parser.Process(x, data);
-                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCond.txt", x);
+                    parser.Process(response, data);
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCond.txt", response);
                 }
                 else
                 {
-                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCond.txt", x);
+                    DependencyService.Get<ISaveAndLoad>().SaveText("lastCond.txt", response);
                 }
             }
             catch (Exception ex)
